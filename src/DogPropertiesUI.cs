@@ -106,7 +106,7 @@ public class DogPropertiesUI : MonoBehaviour
     /// Only the blinking form does anything: it moves the icon on screen at y 0 or off screen at y
     /// -500.
     /// </summary>
-    public void ShowIcon(DogAnimType type, bool val, bool isBlink)
+    public void ShowIcon(DogAnimType type, bool val, bool isBlink = true)
     {
         switch (type)
         {
