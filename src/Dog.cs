@@ -468,6 +468,7 @@ public class Dog : MonoBehaviour
 	public void Die()
 	{
 		PlayAnimation(DogAnimType.DEAD);
+		ChangeState(DogState.DEAD);
 		Player.instance.DogDie();
         m_isDead = true;
 	}
