@@ -52,12 +52,31 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
-    /// Runs frames until the condition holds, and fails if it never does.
+    /// Enters the game and waits until the hero and the dog have landed on the first platform.
     /// </summary>
-    protected static void Until(Func<bool> condition, int maxFrames = 3000)
+    protected static void Land()
+    {
+        EnterGame();
+        Until(() => !Camera.inFastFall && Dog.instance.GetComponent<Rigidbody2D>() == null);
+    }
+
+    protected static MyCamera Camera { get { return Find("Main Camera").GetComponent<MyCamera>(); } }
+
+    protected static Transform Hero { get { return Find("player").transform; } }
+
+    protected static Transform UI(string path) { return Find("UI").transform.Find(path); }
+
+    protected static string Text(string path) { return UI(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+    protected static int StateId(GameObject go) { return go.GetComponent<Animator>().GetInteger("state_id"); }
+
+    /// <summary>
+    /// Runs frames, holding the tokens, until the condition holds, and fails if it never does.
+    /// </summary>
+    protected static void Until(Func<bool> condition, int maxFrames = 3000, string tokens = "")
     {
         for (int i = 0; i < maxFrames && !condition(); i++)
-            Play("1");
+            Play("1 " + tokens);
         Assert.True(condition(), "not reached in " + maxFrames + " frames");
     }
 }
