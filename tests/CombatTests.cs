@@ -130,6 +130,7 @@ public class CombatTests : GameTest
         Assert.True(Find("blood(Clone)"));
         Play("30");
         Assert.False(Find("blood(Clone)"));
+        Assert.True(tentacle.transform.position.y < -1);
     }
 
     [Fact]

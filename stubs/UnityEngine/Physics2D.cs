@@ -143,6 +143,21 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0, -9.81f);
 
         internal static readonly List<(Collider2D, Collider2D)> s_contacts = new List<(Collider2D, Collider2D)>();
+        internal static readonly HashSet<(int, int)> s_ignoredLayers = new HashSet<(int, int)>();
+
+        /// <summary>
+        /// The project's layer collision matrix: colliders on these two layers never touch.
+        /// </summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2)
+        {
+            s_ignoredLayers.Add((layer1, layer2));
+            s_ignoredLayers.Add((layer2, layer1));
+        }
+
+        static bool Ignored(Collider2D a, Collider2D b)
+        {
+            return s_ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer));
+        }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
@@ -211,7 +226,7 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    if (bodies[i] == bodies[j] || !(moving[i] || moving[j]))
+                    if (bodies[i] == bodies[j] || !(moving[i] || moving[j]) || Ignored(colliders[i], colliders[j]))
                         continue;
                     Vector2 overlap = boxes[i].Overlap(boxes[j]);
                     if (overlap.x >= -TOUCH && overlap.y >= -TOUCH)
@@ -241,7 +256,7 @@ namespace UnityEngine
             foreach (Collider2D other in colliders)
             {
                 Rigidbody2D otherBody = other.attachedRigidbody;
-                if (other.isTrigger || (otherBody != null && (otherBody.mover == body || otherBody.mover.bodyType == RigidbodyType2D.Dynamic)))
+                if (other.isTrigger || Ignored(solid, other) || (otherBody != null && (otherBody.mover == body || otherBody.mover.bodyType == RigidbodyType2D.Dynamic)))
                     continue;
                 Box box = solid.box, still = other.box;
                 Vector2 overlap = box.Overlap(still);
