@@ -103,8 +103,8 @@ public class DogPropertiesUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the blinking form does anything: it moves the icon on screen at y 0 or off screen at y
-    /// -500.
+    /// The blinking form moves the icon on screen at y 0 or off screen at y -500; the plain form
+    /// shows or hides the plain icon.
     /// </summary>
     public void ShowIcon(DogAnimType type, bool val, bool isBlink = true)
     {
@@ -129,7 +129,7 @@ public class DogPropertiesUI : MonoBehaviour
                 }
                 else
                 {
-                   
+                    m_iconPoop.SetActive(val);
                 }
                 break;
             case DogAnimType.PLAY:
@@ -149,7 +149,7 @@ public class DogPropertiesUI : MonoBehaviour
                 }
                 else
                 {
-
+                    m_iconPlay.SetActive(val);
                 }
                 break;
             case DogAnimType.EAT:
@@ -169,13 +169,13 @@ public class DogPropertiesUI : MonoBehaviour
                 }
                 else
                 {
-
+                    m_iconEat.SetActive(val);
                 }
                 break;
             case DogAnimType.STROKING:
                 if (isBlink)
                 {
-                    // Stroking does not set m_strokingBlinking, so ShowIcons never skips it.
+                    m_strokingBlinking = val;
                     Vector2 vv2 = m_iconStrokingBlinking.GetComponent<RectTransform>().anchoredPosition;
                     if (val)
                     {
@@ -189,7 +189,7 @@ public class DogPropertiesUI : MonoBehaviour
                 }
                 else
                 {
-
+                    m_iconStroking.SetActive(val);
                 }
                 break;
             case DogAnimType.RAY:
@@ -245,10 +245,15 @@ public class DogPropertiesUI : MonoBehaviour
 
     public void HideProperties()
     {
+        m_isPropertiesShowing = false;
+        ShowBars(false);
+        ShowIcons(false);
     }
 
     public void ShowProperties()
     {
         m_isPropertiesShowing = true;
+        ShowBars(true);
+        ShowIcons(true);
     }
 }

@@ -162,4 +162,22 @@ public class DogTests : GameTest
         PickUp(poop);
         Assert.Equal((picked + 1).ToString(), Text("drops/poo"));
     }
+
+    [Fact]
+    public void PropertiesPanelShowsBarsAndPlainIconsButLeavesBlinkingWarnings()
+    {
+        Land();
+        Assert.True(TheDog.needStroking > 80 && TheDog.needEat < 80);
+        Assert.False(UI("dog_properties/bars").gameObject.activeSelf);
+        Assert.False(UI("dog_properties/icons/Eat").gameObject.activeSelf);
+        Play("1 click:show_properties");
+        Assert.True(UI("dog_properties/bars").gameObject.activeSelf);
+        Assert.True(UI("dog_properties/icons/Eat").gameObject.activeSelf);
+        Assert.False(UI("dog_properties/icons/Stroking").gameObject.activeSelf);
+        Assert.Equal(0, Warning("Stroking"));
+        Play("1 click:hide_properties");
+        Assert.False(UI("dog_properties/bars").gameObject.activeSelf);
+        Assert.False(UI("dog_properties/icons/Eat").gameObject.activeSelf);
+        Assert.Equal(0, Warning("Stroking"));
+    }
 }
