@@ -64,6 +64,8 @@ public class DogTests : GameTest
         Assert.Equal(Mathf.Sign(TheDog.transform.position.x - Hero.position.x), Player.instance.realLookDirrection);
         Assert.True(Camera.GetComponent<Animator>().HasTrigger("show"));
         Assert.False(UI("game_over").gameObject.activeSelf);
+        Play("1 mouse1");
+        Assert.NotEqual((int)PlayerAnimationStates.KICK_STAND, StateId(Hero.gameObject));
         Play("50");
         Assert.Equal((int)PlayerAnimationStates.NOOO, StateId(Hero.gameObject));
         Assert.True(UI("game_over").gameObject.activeSelf);

@@ -8,6 +8,10 @@ public class HeroTests : GameTest
     public void FallingIntroEndsOnLandingAndTheCameraThenEases()
     {
         EnterGame();
+        Play("260");
+        Assert.Equal(-50f, Hero.GetComponent<Rigidbody2D>().velocity.y);
+        Assert.Equal(-50f, Dog.instance.GetComponent<Rigidbody2D>().velocity.y);
+        Assert.False(Find("jet_holder"));
         Play("60 a");
         Assert.True(Camera.inFastFall);
         Assert.True(Find("jet_holder"));
@@ -101,7 +105,7 @@ public class HeroTests : GameTest
         Assert.Equal((int)PlayerAnimationStates.DEAD, StateId(Hero.gameObject));
         Play("1 joystick_button_7");
         Assert.Equal("game", Scene);
-        Assert.Equal(11f, Hero.position.y, 1);
+        Assert.Equal(150f, Hero.position.y, 1);
     }
 
     [Fact]
