@@ -81,8 +81,6 @@ namespace UnityEngine
             max = center + size / 2;
         }
 
-        public Vector2 center { get { return (min + max) / 2; } }
-
         /// <summary>
         /// How far the two boxes overlap on each axis; negative for a gap.
         /// </summary>
@@ -259,17 +257,18 @@ namespace UnityEngine
                 if (other.isTrigger || Ignored(solid, other) || (otherBody != null && (otherBody.mover == body || otherBody.mover.bodyType == RigidbodyType2D.Dynamic)))
                     continue;
                 Box box = solid.box, still = other.box;
-                Vector2 overlap = box.Overlap(still);
-                if (overlap.x <= 0 || overlap.y <= 0)
+                float left = box.max.x - still.min.x, right = still.max.x - box.min.x;
+                float down = box.max.y - still.min.y, up = still.max.y - box.min.y;
+                if (left <= 0 || right <= 0 || down <= 0 || up <= 0)
                     continue;
-                if (overlap.x < overlap.y)
+                if (Math.Min(left, right) < Math.Min(down, up))
                 {
-                    body.transform.position += new Vector3(box.center.x < still.center.x ? -overlap.x : overlap.x, 0, 0);
+                    body.transform.position += new Vector3(left < right ? -left : right, 0, 0);
                     body.velocity.x = 0;
                 }
                 else
                 {
-                    body.transform.position += new Vector3(0, box.center.y < still.center.y ? -overlap.y : overlap.y, 0);
+                    body.transform.position += new Vector3(0, down < up ? -down : up, 0);
                     body.velocity.y = 0;
                 }
             }
