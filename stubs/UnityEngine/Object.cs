@@ -40,12 +40,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies the whole hierarchy; the copy keeps the original's local values under the parent.
+        /// Copies a game object's whole hierarchy; the copy keeps the original's local values under
+        /// the parent.
         /// </summary>
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            GameObject copy = Engine.Clone(original as GameObject ?? ((Component)(Object)original).gameObject, parent);
-            return original is GameObject ? (T)(Object)copy : (T)(Object)copy.GetComponent(original.GetType());
+            return (T)(Object)Engine.Clone((GameObject)(Object)original, parent);
         }
 
         /// <summary>
@@ -128,11 +128,6 @@ namespace UnityEngine
                     return found;
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_components.Find(c => type.IsInstanceOfType(c));
         }
 
         public T[] GetComponents<T>()
@@ -300,7 +295,7 @@ namespace UnityEngine
             get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
         }
 
-        public Vector3 TransformPoint(Vector3 point)
+        internal Vector3 TransformPoint(Vector3 point)
         {
             return position + Vector3.Scale(lossyScale, point);
         }
