@@ -46,14 +46,14 @@ namespace UnityEngine
 
     public class HingeJoint2D : Behaviour { }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;
 
         internal Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
-        internal virtual Box box { get { return new Box(transform.TransformPoint(offset), Vector2.zero); } }
+        internal abstract Box box { get; }
     }
 
     public class BoxCollider2D : Collider2D
