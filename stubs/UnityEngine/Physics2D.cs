@@ -213,11 +213,12 @@ namespace UnityEngine
             }
 
             List<Collider2D> colliders = Engine.All<Collider2D>().Where(c => c.enabled).ToList();
-            foreach (Collider2D solid in colliders)
-                PushOut(solid, colliders);
+            Rigidbody2D[] bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
+            Rigidbody2D[] movers = bodies.Select(b => b != null ? b.mover : null).ToArray();
+            for (int i = 0; i < colliders.Count; i++)
+                PushOut(i, colliders, movers);
 
             Box[] boxes = colliders.Select(c => c.box).ToArray();
-            Rigidbody2D[] bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
             bool[] moving = bodies.Select(b => b != null && b.moving).ToArray();
             List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
@@ -245,16 +246,16 @@ namespace UnityEngine
         /// Moves a dynamic body's solid box out of still solid boxes along the shallower axis; the
         /// body loses its velocity on that axis.
         /// </summary>
-        static void PushOut(Collider2D solid, List<Collider2D> colliders)
+        static void PushOut(int index, List<Collider2D> colliders, Rigidbody2D[] movers)
         {
-            Rigidbody2D body = solid.attachedRigidbody;
-            if (solid.isTrigger || body == null || body.mover.bodyType != RigidbodyType2D.Dynamic)
+            Collider2D solid = colliders[index];
+            Rigidbody2D body = movers[index];
+            if (solid.isTrigger || body == null || body.bodyType != RigidbodyType2D.Dynamic)
                 return;
-            body = body.mover;
-            foreach (Collider2D other in colliders)
+            for (int j = 0; j < colliders.Count; j++)
             {
-                Rigidbody2D otherBody = other.attachedRigidbody;
-                if (other.isTrigger || Ignored(solid, other) || (otherBody != null && (otherBody.mover == body || otherBody.mover.bodyType == RigidbodyType2D.Dynamic)))
+                Collider2D other = colliders[j];
+                if (other.isTrigger || Ignored(solid, other) || (movers[j] != null && (movers[j] == body || movers[j].bodyType == RigidbodyType2D.Dynamic)))
                     continue;
                 Box box = solid.box, still = other.box;
                 float left = box.max.x - still.min.x, right = still.max.x - box.min.x;
