@@ -61,6 +61,10 @@ public class HeroTests : GameTest
         Play("1");
         Play("5 d");
         Assert.True(Hero.position.x > x);
+        Play("300 d");
+        Assert.True(Hero.position.x > 10.5f);
+        Play("100 a");
+        Assert.True(Hero.position.x < 9);
     }
 
     [Fact]

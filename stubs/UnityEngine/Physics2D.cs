@@ -243,8 +243,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Moves a dynamic body's solid box out of still solid boxes along the shallower axis; the
-        /// body loses its velocity on that axis.
+        /// Moves a dynamic body's solid box out of still solid boxes along the shallower axis, or up
+        /// onto a low step; the body loses its velocity on that axis.
         /// </summary>
         static void PushOut(int index, List<Collider2D> colliders, Rigidbody2D[] movers)
         {
@@ -262,7 +262,8 @@ namespace UnityEngine
                 float down = box.max.y - still.min.y, up = still.max.y - box.min.y;
                 if (left <= 0 || right <= 0 || down <= 0 || up <= 0)
                     continue;
-                if (Math.Min(left, right) < Math.Min(down, up))
+                // A step lower than half the box is climbed, as a rolling wheel would.
+                if (Math.Min(left, right) < Math.Min(down, up) && up > (box.max.y - box.min.y) / 2)
                 {
                     body.transform.position += new Vector3(left < right ? -left : right, 0, 0);
                     body.velocity.x = 0;
