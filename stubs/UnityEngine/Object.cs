@@ -191,9 +191,9 @@ namespace UnityEngine
 
         public Transform transform { get { return m_gameObject.transform; } }
 
-        public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
+        public string tag { get { return m_gameObject.tag; } }
 
-        public override string name { get { return m_gameObject.name; } set { m_gameObject.name = value; } }
+        public override string name { get { return m_gameObject.name; } }
 
         public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
 

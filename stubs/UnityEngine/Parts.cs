@@ -14,7 +14,6 @@ namespace UnityEngine
         public Material material
         {
             get { return m_material ?? (m_material = new Material()); }
-            set { m_material = value; }
         }
     }
 
@@ -88,7 +87,7 @@ namespace UnityEngine.Audio
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
