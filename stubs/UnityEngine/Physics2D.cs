@@ -40,8 +40,6 @@ namespace UnityEngine
                 return above != null ? above.mover : this;
             }
         }
-
-        internal bool moving { get { return mover.bodyType != RigidbodyType2D.Static; } }
     }
 
     public class HingeJoint2D : Behaviour { }
@@ -219,7 +217,7 @@ namespace UnityEngine
                 PushOut(i, colliders, movers);
 
             Box[] boxes = colliders.Select(c => c.box).ToArray();
-            bool[] moving = bodies.Select(b => b != null && b.moving).ToArray();
+            bool[] moving = movers.Select(m => m != null && m.bodyType != RigidbodyType2D.Static).ToArray();
             List<(Collider2D, Collider2D)> touching = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
