@@ -48,7 +48,7 @@ public class HeroHP : MonoBehaviour
         for (int i = transform.childCount - 1; i >= 0; i--)
         {
             // Hearts already marked lost stay as children, so they are skipped instead of counted.
-            if (transform.GetChild(i).GetComponent<HeroHPHeart>().GetLost() == false)
+            if (transform.GetChild(i).gameObject != template && transform.GetChild(i).GetComponent<HeroHPHeart>().GetLost() == false)
             {
                 transform.GetChild(i).GetComponent<HeroHPHeart>().Lost();
                 cnt++;
