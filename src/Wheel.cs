@@ -16,8 +16,8 @@ public class Wheel : MonoBehaviour
 	{
 		if (collision.collider.tag == "platform")
 		{
-			// The counter is kept beside the platform, so one wheel leaving clears the platform
-			// even if another still touches it.
+			// The counter is kept beside the platform, so the platform is cleared only when the
+			// last contact ends.
 			m_aliveObj.IncPlatform();
 			var plat = collision.collider.GetComponent<Platform>();
 			m_aliveObj.SetPlatform(plat);
@@ -30,7 +30,8 @@ public class Wheel : MonoBehaviour
 		if (collision.collider.tag == "platform")
 		{
 			m_aliveObj.DecPlatform();
-			m_aliveObj.SetPlatform(null);
+			if (!m_aliveObj.onPlatform)
+				m_aliveObj.SetPlatform(null);
 			
 		}
 	}
