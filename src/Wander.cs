@@ -51,6 +51,7 @@ public class Wander : BaseState
         // new point.
         if (m_revPosTime > 0.3f)
         {
+            m_revPosTime = 0.0f;
             NextWanderPos(obj);
         }
 
