@@ -72,13 +72,13 @@ public class MoveToPlayer : BaseState
     }
 
     /// <summary>
-    /// Tentacle.ProceedHit compares against 1 to avoid restarting this state.
+    /// Tentacle.ProceedHit compares against this to avoid restarting this state.
     /// </summary>
     public override int type
     {
         get
         {
-            return 1;
+            return STATE_MOVE_TO_PLAYER;
         }
     }
 }

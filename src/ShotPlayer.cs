@@ -67,8 +67,8 @@ public class ShotPlayer : BaseState
     {
         get
         {
-            // Tentacle.ProceedHit treats 4 as the attack state.
-            return 4;
+            // Tentacle.ProceedHit treats this as the attack state.
+            return STATE_SHOT_PLAYER;
         }
     }
 }

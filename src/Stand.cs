@@ -36,7 +36,7 @@ public class Stand : BaseState
     {
         get
         {
-            return 2;
+            return STATE_STAND;
         }
     }
 }

@@ -89,8 +89,8 @@ public class Tentacle : AliveObject
         if (hit.collider != null)
         {
             m_seePlayer = true;
-            // Does not restart chasing while already moving to the player (1) or shooting (4).
-            if (m_state.type != 1 && m_state.type != 4 /*атака*/)
+            // Does not restart chasing while already moving to the player or shooting.
+            if (m_state.type != BaseState.STATE_MOVE_TO_PLAYER && m_state.type != BaseState.STATE_SHOT_PLAYER /*атака*/)
             {
                 ChangeState(new MoveToPlayer());
                 return true;

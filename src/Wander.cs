@@ -80,7 +80,7 @@ public class Wander : BaseState
     {
         get
         {
-            return 3;
+            return STATE_WANDER;
         }
     }
 }
