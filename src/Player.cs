@@ -220,7 +220,7 @@ public class Player : AliveObject
 
         // Melee animation is set once per attack, alternating two swing variants and their sounds;
         // meleeSet then blocks the general state write until OnAttackEnd clears it.
-        if (m_attackType == 1 && !meleeSet)
+        if (m_attackType == MELEE_ATTACK && !meleeSet)
         {
             meleeSet = true;
             if (m_attackTypeCounter % 2 == 0)
@@ -315,7 +315,7 @@ public class Player : AliveObject
         {
             if(!Dog.instance.isDead && !m_cam.inFastFall)
             {
-                m_attackType = 1;
+                m_attackType = MELEE_ATTACK;
                 StopMove();
             }
         }
@@ -334,7 +334,7 @@ public class Player : AliveObject
 
             
             // Sitting cannot interrupt a melee swing.
-            if (m_attackType != 1)
+            if (m_attackType != MELEE_ATTACK)
             {
                 m_sit = true;
                 StopMove();
@@ -410,7 +410,7 @@ public class Player : AliveObject
 
         // Recomputed every frame, so any of these conditions freezes movement only while it holds.
         m_canMove = true;
-        if (m_sit || m_attackType == 1 || m_attackType == 2 || m_isBlockMoving)
+        if (m_sit || m_attackType == MELEE_ATTACK || m_attackType == 2 || m_isBlockMoving)
         {
             m_canMove = false;
         }
@@ -620,7 +620,7 @@ public class Player : AliveObject
     {
         transform.Find("laser_sound").GetComponent<AudioSource>().enabled = false;
         meleeSet = false;
-        if (m_attackType == 1)
+        if (m_attackType == MELEE_ATTACK)
         {
             m_attackType = -1;
         }
