@@ -130,8 +130,8 @@ public class Claw : AliveObject
         // Random.Range with ints excludes the maximum, so 1 to 5 bananas fall.
         int count = Random.Range(1, 6);
         for (int i=0;i<count;i++) {
-            GameObject pilka = DropManager.instance.GetDrop(DropType.BANANA);
-            pilka.transform.position = transform.position + new Vector3(Random.Range(-0.5f, 0.5f),Random.Range(-0.5f, 0.5f),0);
+            GameObject banana = DropManager.instance.GetDrop(DropType.BANANA);
+            banana.transform.position = transform.position + new Vector3(Random.Range(-0.5f, 0.5f),Random.Range(-0.5f, 0.5f),0);
         }
     }
 }

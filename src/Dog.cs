@@ -57,7 +57,7 @@ public class Dog : MonoBehaviour
 
     private bool m_isFalling = true;
 
-    private GameObject m_fuwSFX;
+    private GameObject m_wufSFX;
 
     /// <summary>
     /// Set in Start, so Dog.instance is null before the first frame; DogProperties calls into it on
@@ -73,8 +73,8 @@ public class Dog : MonoBehaviour
 
         // Kept inactive as a template; CreateSound clones and activates it, so this object itself
         // never plays.
-        m_fuwSFX = transform.Find("wuf_sound").gameObject;
-        m_fuwSFX.SetActive(false);
+        m_wufSFX = transform.Find("wuf_sound").gameObject;
+        m_wufSFX.SetActive(false);
 
         if (m_target != null)
         {
@@ -275,14 +275,14 @@ public class Dog : MonoBehaviour
                 // Playing sets play need to 0 (clamped), which also adds 25 mood.
                 m_properties.AddNeedPlay(-100);
                 m_animator.SetBool("play", true);
-                HandyFunctions.CreateSound(m_fuwSFX);
+                HandyFunctions.CreateSound(m_wufSFX);
                 break;
 
             case DogAnimType.STROKING:
                 Player.instance.isBlockMoving = true;
                 m_stroking = true;
                 m_properties.AddNeedStroking(-100);
-                HandyFunctions.CreateSound(m_fuwSFX);
+                HandyFunctions.CreateSound(m_wufSFX);
                 break;
 
             case DogAnimType.DEAD:
@@ -453,7 +453,7 @@ public class Dog : MonoBehaviour
 		PlayAnimation(DogAnimType.POOP);
 		GameObject drop = DropManager.instance.GetDrop(DropType.POOP);
 		drop.transform.position = transform.position;
-        HandyFunctions.CreateSound(m_fuwSFX);
+        HandyFunctions.CreateSound(m_wufSFX);
 	}
 
 	public void Feed()

@@ -116,16 +116,16 @@ public class DogPropertiesUI : MonoBehaviour
                     m_poopBlinking = val;
                     // The icon is moved rather than deactivated, so its blink animation keeps
                     // running.
-                    Vector2 vv2 = m_iconPoopBlinking.GetComponent<RectTransform>().anchoredPosition;
+                    Vector2 iconPos = m_iconPoopBlinking.GetComponent<RectTransform>().anchoredPosition;
                     if (val)
                     {
-                        vv2.y = 0.0f;
+                        iconPos.y = 0.0f;
                     }
                     else
                     {
-                        vv2.y = -500.0f;
+                        iconPos.y = -500.0f;
                     }
-                    m_iconPoopBlinking.GetComponent<RectTransform>().anchoredPosition = vv2;
+                    m_iconPoopBlinking.GetComponent<RectTransform>().anchoredPosition = iconPos;
                 }
                 else
                 {
@@ -136,16 +136,16 @@ public class DogPropertiesUI : MonoBehaviour
                 if (isBlink)
                 {
                     m_playBlinking = val;
-                    Vector2 vv2 = m_iconPlayBlinking.GetComponent<RectTransform>().anchoredPosition;
+                    Vector2 iconPos = m_iconPlayBlinking.GetComponent<RectTransform>().anchoredPosition;
                     if (val)
                     {
-                        vv2.y = 0.0f;
+                        iconPos.y = 0.0f;
                     }
                     else
                     {
-                        vv2.y = -500.0f;
+                        iconPos.y = -500.0f;
                     }
-                    m_iconPlayBlinking.GetComponent<RectTransform>().anchoredPosition = vv2;
+                    m_iconPlayBlinking.GetComponent<RectTransform>().anchoredPosition = iconPos;
                 }
                 else
                 {
@@ -156,16 +156,16 @@ public class DogPropertiesUI : MonoBehaviour
                 if (isBlink)
                 {
                     m_eatBlinking = val;
-                    Vector2 vv2 = m_iconEatBlinking.GetComponent<RectTransform>().anchoredPosition;
+                    Vector2 iconPos = m_iconEatBlinking.GetComponent<RectTransform>().anchoredPosition;
                     if (val)
                     {
-                        vv2.y = 0.0f;
+                        iconPos.y = 0.0f;
                     }
                     else
                     {
-                        vv2.y = -500.0f;
+                        iconPos.y = -500.0f;
                     }
-                    m_iconEatBlinking.GetComponent<RectTransform>().anchoredPosition = vv2;
+                    m_iconEatBlinking.GetComponent<RectTransform>().anchoredPosition = iconPos;
                 }
                 else
                 {
@@ -176,16 +176,16 @@ public class DogPropertiesUI : MonoBehaviour
                 if (isBlink)
                 {
                     m_strokingBlinking = val;
-                    Vector2 vv2 = m_iconStrokingBlinking.GetComponent<RectTransform>().anchoredPosition;
+                    Vector2 iconPos = m_iconStrokingBlinking.GetComponent<RectTransform>().anchoredPosition;
                     if (val)
                     {
-                        vv2.y = 0.0f;
+                        iconPos.y = 0.0f;
                     }
                     else
                     {
-                        vv2.y = -500.0f;
+                        iconPos.y = -500.0f;
                     }
-                    m_iconStrokingBlinking.GetComponent<RectTransform>().anchoredPosition = vv2;
+                    m_iconStrokingBlinking.GetComponent<RectTransform>().anchoredPosition = iconPos;
                 }
                 else
                 {
@@ -196,16 +196,16 @@ public class DogPropertiesUI : MonoBehaviour
                 if (isBlink)
                 {
                     // Ray has a blinking icon only, with no flag and no plain icon.
-                    Vector2 vv2 = m_iconRayBlinking.GetComponent<RectTransform>().anchoredPosition;
+                    Vector2 iconPos = m_iconRayBlinking.GetComponent<RectTransform>().anchoredPosition;
                     if (val)
                     {
-                        vv2.y = 0.0f;
+                        iconPos.y = 0.0f;
                     }
                     else
                     {
-                        vv2.y = -500.0f;
+                        iconPos.y = -500.0f;
                     }
-                    m_iconRayBlinking.GetComponent<RectTransform>().anchoredPosition = vv2;
+                    m_iconRayBlinking.GetComponent<RectTransform>().anchoredPosition = iconPos;
                 }
                 else
                 {

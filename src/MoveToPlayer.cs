@@ -40,14 +40,14 @@ public class MoveToPlayer : BaseState
         // Index 0 is used as the left border and index 1 as the right one, picked by the sign of
         // the direction to the player.
         var borders = obj.platform.GetBorders();
-        float platformBoardersDirrection = 0.0f;
+        float distToBorder = 0.0f;
         if (dirrection > 0.0f)
         {
-            platformBoardersDirrection = borders[1].position.x - obj.transform.position.x;
+            distToBorder = borders[1].position.x - obj.transform.position.x;
         }
         else
         {
-            platformBoardersDirrection = borders[0].position.x - obj.transform.position.x;
+            distToBorder = borders[0].position.x - obj.transform.position.x;
         }
 
         obj.MoveFromAim(dirrection);
@@ -60,7 +60,7 @@ public class MoveToPlayer : BaseState
         }
 
         //проверка на то, достигли ли мы границ платформы, чтобы остановиться
-        if (Mathf.Abs(platformBoardersDirrection) < 0.3f)
+        if (Mathf.Abs(distToBorder) < 0.3f)
         {
             obj.ChangeState(new Stand());
             return;

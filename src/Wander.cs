@@ -10,7 +10,7 @@ public class Wander : BaseState
     Vector2 m_prevPos;
 
 
-    float m_revPosTime;
+    float m_stuckTime;
 
     public Wander()
     {
@@ -40,18 +40,18 @@ public class Wander : BaseState
         float posDiff = Mathf.Abs(obj.transform.position.x - m_prevPos.x);
         if (posDiff < 0.001f)
         {
-            m_revPosTime += Time.deltaTime;
+            m_stuckTime += Time.deltaTime;
         }
         else
         {
-            m_revPosTime = 0.0f;
+            m_stuckTime = 0.0f;
         }
 
         // If the enemy has barely moved for over 0.3 seconds it is treated as stuck and picks a
         // new point.
-        if (m_revPosTime > 0.3f)
+        if (m_stuckTime > 0.3f)
         {
-            m_revPosTime = 0.0f;
+            m_stuckTime = 0.0f;
             NextWanderPos(obj);
         }
 
