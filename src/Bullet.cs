@@ -50,8 +50,8 @@ public class Bullet : MonoBehaviour
     void OnTriggerEnter2D(Collider2D collision)
     {
         // Hits only the opposing faction's tag; other triggers are ignored.
-        if (((collision.GetComponent<Collider2D>().tag == Consts.TAG_ENEMY && m_faction == BulletFaction.Player) || 
-            (collision.GetComponent<Collider2D>().tag == Consts.TAG_PLAYER && m_faction == BulletFaction.Enemy))) {
+        if (((collision.tag == Consts.TAG_ENEMY && m_faction == BulletFaction.Player) || 
+            (collision.tag == Consts.TAG_PLAYER && m_faction == BulletFaction.Enemy))) {
             // The hit object must carry an AliveObject.
             collision.GetComponent<AliveObject>().TakeDamage(m_damge, DamageType.RANGED, transform.position);
             Die();

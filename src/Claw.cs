@@ -71,7 +71,7 @@ public class Claw : AliveObject
         // Only melee reduces health; ranged hits only flash the tint and refresh the bar.
         if (type == DamageType.MELEE)
             base.TakeDamage(val, type, pos);
-        m_healthBar.GetComponent<Healthbar>().UpdateStat(m_health, m_maxHealth);
+        m_healthBar.UpdateStat(m_health, m_maxHealth);
     }
 
     private bool ProceedHit(RaycastHit2D hit, float dir)

@@ -429,7 +429,7 @@ public class Dog : MonoBehaviour
         plPos = hit.FindIndex(x => x.collider.tag == "platform");
         if (plPos >= 0)
         {
-            return (dogCollider == hit[plPos].collider) ? true : false;
+            return dogCollider == hit[plPos].collider;
         }
 
         return false;

@@ -125,7 +125,7 @@ public class DogProperties
         // The check runs before the lower clamp, and the icon shows above 80.
         if (m_needEat > 100)
         {
-            DogPropertiesUI.instance.ShowIcon(DogAnimType.EAT, true); ;
+            DogPropertiesUI.instance.ShowIcon(DogAnimType.EAT, true);
             m_needEat = 100;
             m_needDec = true;
         }
@@ -167,7 +167,7 @@ public class DogProperties
         m_needStroking += val;
         if (m_needStroking > 100)
         {
-            DogPropertiesUI.instance.ShowIcon(DogAnimType.STROKING, true); ;
+            DogPropertiesUI.instance.ShowIcon(DogAnimType.STROKING, true);
             m_needStroking = 100;
             m_needDec = true;
         }

@@ -99,7 +99,7 @@ public class DogPropertiesUI : MonoBehaviour
         m_needStrokingBar.transform.localScale = new Vector3((1.0f - m_dog.needStroking / 100.0f), 1.0f, 1.0f);
         m_needPlayBar.transform.localScale = new Vector3((1.0f - m_dog.needPlay / 100.0f), 1.0f, 1.0f);
         // Mood 0 to 100 maps directly to scale 0 to 1.
-        m_moodBar.transform.localScale = new Vector3(m_dog.mood / 100.0f, 1.0f, 1.0f); ;
+        m_moodBar.transform.localScale = new Vector3(m_dog.mood / 100.0f, 1.0f, 1.0f);
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public class MeleeSensor : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
 
-        string tag = collision.GetComponent<Collider2D>().tag;
+        string tag = collision.tag;
         // && binds tighter than ||, so each tag pairs with its own faction.
         if(tag == "enemy" && m_faction == BulletFaction.Player ||
            tag == "Player" && m_faction == BulletFaction.Enemy)

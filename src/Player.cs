@@ -563,7 +563,7 @@ public class Player : AliveObject
             GameObject.Find("boss_particles_for_shield").GetComponent<ParticleSystem>().Play();
             GameObject.Find("boss_sound").GetComponent<AudioSource>().enabled = true;
 
-            m_body.velocity = (new Vector2(3.7f, m_body.velocity.y));
+            m_body.velocity = new Vector2(3.7f, m_body.velocity.y);
 
          
             Debug.Log("CURR SPEED: " + m_body.velocity.x);

@@ -35,7 +35,7 @@ public class UIManager : MonoBehaviour
     {
         GameObject hb = GameObject.Instantiate(m_healthBarPrefab);
         // Parented before setting scale so the scale is relative to this UI.
-        hb.transform.parent = transform.transform;
+        hb.transform.parent = transform;
         hb.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         return hb;
     }
