@@ -27,7 +27,7 @@ public class HandyFunctions : MonoBehaviour
 	public static void SetPhysicsLayerRecursively(int newLayer, GameObject obj)
 	{
 		// Sets the whole hierarchy depth-first; obj must not be null here.
-		obj.gameObject.layer = newLayer;
+		obj.layer = newLayer;
 
 		foreach (Transform child in obj.transform)
 		{

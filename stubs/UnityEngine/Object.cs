@@ -87,8 +87,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public Transform transform { get { return m_transform; } }
 
         public bool activeSelf { get { return m_active; } }
