@@ -326,7 +326,6 @@ public class Player : AliveObject
 
 
         float th6 = Input.GetAxis("6thax");
-        float th7 = Input.GetAxis("7thax");
 
 
         if (Input.GetKeyDown(KeyCode.S) || axisV < 0f)
